@@ -5,6 +5,7 @@ namespace StampElviNia.dev33.cydenor.mx {
     using System.Web.Services;
     using System.ComponentModel;
     using System.Web.Services.Protocols;
+    using StampElviNia.dev.cydenor.mx;
     
     
     /// <remarks/>
@@ -178,6 +179,29 @@ namespace StampElviNia.dev33.cydenor.mx {
         /// <remarks/>
         [XmlAttributeAttribute(DataType="anyURI")]
         public string Type;
+    }
+    
+    /// <remarks/>
+    [SerializableAttribute()]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("SharpDevelop", "5.1.0.5216-0e58df71")]
+    [DebuggerStepThroughAttribute()]
+    [DesignerCategoryAttribute("code")]
+    [XmlTypeAttribute(Namespace="http://www.w3.org/2000/09/xmldsig#")]
+    public class SignedInfoType {
+        
+        /// <remarks/>
+        public CanonicalizationMethodType CanonicalizationMethod;
+        
+        /// <remarks/>
+        public SignatureMethodType SignatureMethod;
+        
+        /// <remarks/>
+        [XmlElementAttribute("Reference")]
+        public ReferenceType[] Reference;
+        
+        /// <remarks/>
+        [XmlAttributeAttribute(DataType="ID")]
+        public string Id;
     }
     
     /// <remarks/>

@@ -1,4 +1,6 @@
 namespace StampElviNia.v33.cydenor.mx {
+    using StampElviNia.dev.cydenor.mx;
+    
     /// <remarks/>
     [System.CodeDom.Compiler.GeneratedCodeAttribute("SharpDevelop", "5.1.0.5216-0e58df71")]
     [System.Diagnostics.DebuggerStepThroughAttribute()]

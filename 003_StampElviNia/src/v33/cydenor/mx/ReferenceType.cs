@@ -4,6 +4,7 @@ namespace StampElviNia.v33.cydenor.mx {
     using System.Diagnostics;
     using System.Web.Services.Protocols;
     using System.ComponentModel;
+    using StampElviNia.dev.cydenor.mx;
     
     
     /// <remarks/>
