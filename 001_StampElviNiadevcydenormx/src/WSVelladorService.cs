@@ -14,7 +14,13 @@ namespace StampElviNia.dev.cydenor.mx {
     public class WSVelladorService : System.Web.Services.Protocols.SoapHttpClientProtocol {
         
         public WSVelladorService() {
-            this.Url = "https://dev.cydenor.mx:8081/WSTimbrado/WSVelladorService";
+            string urlSetting = System.Configuration.ConfigurationManager.AppSettings["StampElviNia.dev.cydenor.mx.WSVelladorService"];
+            if ((urlSetting != null)) {
+                this.Url = urlSetting;
+            }
+            else {
+                this.Url = "https://dev.cydenor.mx:8081/WSTimbrado/WSVelladorService";
+            }
         }
         
         /// <remarks/>

@@ -16,7 +16,13 @@ namespace StampElviNia.dev33.cydenor.mx {
     public class WSVelladorService : SoapHttpClientProtocol {
         
         public WSVelladorService() {
-            this.Url = "https://dev33.cydenor.example/WSVelladorService";
+            string urlSetting = System.Configuration.ConfigurationManager.AppSettings["StampElviNia.dev33.cydenor.mx.WSVelladorService"];
+            if ((urlSetting != null)) {
+                this.Url = urlSetting;
+            }
+            else {
+                this.Url = "https://dev33.cydenor.example/WSVelladorService";
+            }
         }
         
         /// <remarks/>

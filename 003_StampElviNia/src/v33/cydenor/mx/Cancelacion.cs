@@ -8,7 +8,13 @@ namespace StampElviNia.v33.cydenor.mx {
     [System.Web.Services.WebServiceBindingAttribute(Name="WSVelladorPortBinding", Namespace="http://wservicios/")]
     public class WSVelladorService : System.Web.Services.Protocols.SoapHttpClientProtocol {
         public WSVelladorService() {
-            this.Url = "http://v33.timbrado.example:80/WSVelladorService";
+            string urlSetting = System.Configuration.ConfigurationManager.AppSettings["StampElviNia.v33.cydenor.mx.WSVelladorService"];
+            if ((urlSetting != null)) {
+                this.Url = urlSetting;
+            }
+            else {
+                this.Url = "http://v33.timbrado.example:80/WSVelladorService";
+            }
         }
         
         /// <remarks/>

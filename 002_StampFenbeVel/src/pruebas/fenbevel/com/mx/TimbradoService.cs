@@ -14,7 +14,13 @@ namespace StampFenbeVel.pruebas.fenbevel.com.mx {
 	public class TimbradoServiceService : System.Web.Services.Protocols.SoapHttpClientProtocol {
 		
 		public TimbradoServiceService() {
-			this.Url = "http://test.stamp.example:3014/pac/TimbradoService";
+			string urlSetting = System.Configuration.ConfigurationManager.AppSettings["StampFenbeVel.pruebas.fenbevel.com.mx.TimbradoServiceService"];
+			if ((urlSetting != null)) {
+				this.Url = urlSetting;
+			}
+			else {
+				this.Url = "http://test.stamp.example:3014/pac/TimbradoService";
+			}
 		}
 		
 		[System.Web.Services.Protocols.SoapDocumentMethodAttribute("", RequestNamespace="http://fenbevel.com", ResponseNamespace="http://fenbevel.com", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]

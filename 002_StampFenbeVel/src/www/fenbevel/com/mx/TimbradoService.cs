@@ -14,7 +14,13 @@ namespace StampFenbeVel.www.fenbevel.com.mx {
 	public class TimbradoServiceService : System.Web.Services.Protocols.SoapHttpClientProtocol {
 		
 		public TimbradoServiceService() {
-			this.Url = "https://stamp.example:443/pac/TimbradoService";
+			string urlSetting = System.Configuration.ConfigurationManager.AppSettings["StampFenbeVel.www.fenbevel.com.mx.TimbradoServiceService"];
+			if ((urlSetting != null)) {
+				this.Url = urlSetting;
+			}
+			else {
+				this.Url = "https://stamp.example:443/pac/TimbradoService";
+			}
 		}
 		
 		[System.Web.Services.Protocols.SoapDocumentMethodAttribute("", RequestNamespace="http://fenbevel.com", ResponseNamespace="http://fenbevel.com", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
