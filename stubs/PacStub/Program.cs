@@ -63,7 +63,7 @@ namespace PacStub
 
         static object Dispatch(XElement op)
         {
-            Func<string, string> arg = name => op.Elements().Where(e => e.Name.LocalName == name).Select(e => e.Value).FirstOrDefault() ?? string.Empty;
+            Func<string, string> arg = name => Values(op, name).FirstOrDefault() ?? string.Empty;
             switch (op.Name.LocalName)
             {
                 case "Autenticar":
@@ -87,7 +87,7 @@ namespace PacStub
                 case "Cancelacion_1":
                 {
                     string rfc = arg("rfcEmisor");
-                    string[] uuids = op.Elements().Where(e => e.Name.LocalName == "folios").Select(e => e.Value).ToArray();
+                    string[] uuids = Values(op, "folios").ToArray();
                     string error = Tokens.Contains(arg("token")) ? CheckRequest(Convert.FromBase64String(arg("publicKey")), Convert.FromBase64String(arg("privateKey")), arg("password"), uuids) : "Token inválido";
                     if (error != null)
                         return new[] { new XElement("acuse", ""), new XElement("codEstatus", "300"), new XElement("mensaje", error) };
@@ -101,8 +101,8 @@ namespace PacStub
                 case "cancelacion":
                 {
                     XElement solicitud = op.Elements().First(e => e.Name.LocalName == "solicitud");
-                    Func<string, string> field = name => solicitud.Elements().Where(e => e.Name.LocalName == name).Select(e => e.Value).FirstOrDefault() ?? string.Empty;
-                    string[] uuids = solicitud.Elements().Where(e => e.Name.LocalName == "uuid").Select(e => e.Value).ToArray();
+                    Func<string, string> field = name => Values(solicitud, name).FirstOrDefault() ?? string.Empty;
+                    string[] uuids = Values(solicitud, "uuid").ToArray();
                     string error;
                     try
                     {
@@ -120,6 +120,12 @@ namespace PacStub
                 default:
                     throw new InvalidOperationException("Operación desconocida: " + op.Name.LocalName);
             }
+        }
+
+        // The texts of a request element's children of that name, which the proxies send unqualified.
+        static IEnumerable<string> Values(XElement parent, string name)
+        {
+            return parent.Elements().Where(e => e.Name.LocalName == name).Select(e => e.Value);
         }
 
         static bool IsAccount(string usuario, string contrasena)
