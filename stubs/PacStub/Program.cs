@@ -63,36 +63,35 @@ namespace PacStub
 
         static object Dispatch(XElement op)
         {
-            Func<string, string> arg = name => Values(op, name).FirstOrDefault() ?? string.Empty;
             switch (op.Name.LocalName)
             {
                 case "Autenticar":
-                    if (!IsAccount(arg("usuario"), arg("contrasena")))
+                    if (!IsAccount(Value(op, "usuario"), Value(op, "contrasena")))
                         return new[] { new XElement("mensaje", "Usuario o contraseña inválidos"), new XElement("token", "") };
                     string token = Guid.NewGuid().ToString("N");
                     Tokens.Add(token);
                     return new[] { new XElement("mensaje", "Autenticado"), new XElement("token", token) };
                 case "Timbrar":
                 {
-                    (int codigo, string mensaje, string cfdi) = Tokens.Contains(arg("token")) ? Stamp(arg("cfd")) : (300, "Token inválido", null);
+                    (int codigo, string mensaje, string cfdi) = Tokens.Contains(Value(op, "token")) ? Stamp(Value(op, "cfd")) : (300, "Token inválido", null);
                     return new[] { new XElement("cfdi", cfdi ?? ""), new XElement("codigo", codigo), new XElement("mensaje", mensaje) };
                 }
                 case "timbrado":
                 {
-                    (int codigo, string mensaje, string cfdi) = IsAccount(arg("usuario"), arg("clave")) ? Stamp(arg("cfdi")) : (300, "Usuario o contraseña inválidos", null);
+                    (int codigo, string mensaje, string cfdi) = IsAccount(Value(op, "usuario"), Value(op, "clave")) ? Stamp(Value(op, "cfdi")) : (300, "Usuario o contraseña inválidos", null);
                     string status = cfdi == null ? codigo + " - " + mensaje : "";
-                    string timbre = cfdi ?? (codigo == 307 ? arg("cfdi") : "");
+                    string timbre = cfdi ?? (codigo == 307 ? Value(op, "cfdi") : "");
                     return new[] { new XElement("codigo", codigo), new XElement("status", status), new XElement("timbre", timbre) };
                 }
                 case "Cancelacion_1":
                 {
-                    string rfc = arg("rfcEmisor");
+                    string rfc = Value(op, "rfcEmisor");
                     string[] uuids = Values(op, "folios").ToArray();
-                    string error = Tokens.Contains(arg("token")) ? CheckRequest(Convert.FromBase64String(arg("publicKey")), Convert.FromBase64String(arg("privateKey")), arg("password"), uuids) : "Token inválido";
+                    string error = Tokens.Contains(Value(op, "token")) ? CheckRequest(Convert.FromBase64String(Value(op, "publicKey")), Convert.FromBase64String(Value(op, "privateKey")), Value(op, "password"), uuids) : "Token inválido";
                     if (error != null)
                         return new[] { new XElement("acuse", ""), new XElement("codEstatus", "300"), new XElement("mensaje", error) };
                     var folios = Cancel(uuids, rfc);
-                    XElement acuse = new XElement("Acuse", new XAttribute("Fecha", arg("fecha")), new XAttribute("RfcEmisor", rfc),
+                    XElement acuse = new XElement("Acuse", new XAttribute("Fecha", Value(op, "fecha")), new XAttribute("RfcEmisor", rfc),
                         folios.Select(f => new XElement("Folios", new XElement("UUID", f.Uuid), new XElement("EstatusUUID", f.Estatus))));
                     return new[] { new XElement("acuse", acuse.ToString(SaveOptions.DisableFormatting)), new XElement("codEstatus", "1201"),
                         new XElement("folios", folios.Select(f => new XElement("folio", new XElement("estatusUUID", f.Estatus), new XElement("mensaje", f.Mensaje), new XElement("uuid", f.Uuid)))),
@@ -101,13 +100,12 @@ namespace PacStub
                 case "cancelacion":
                 {
                     XElement solicitud = op.Elements().First(e => e.Name.LocalName == "solicitud");
-                    Func<string, string> field = name => Values(solicitud, name).FirstOrDefault() ?? string.Empty;
                     string[] uuids = Values(solicitud, "uuid").ToArray();
                     string error;
                     try
                     {
-                        error = IsAccount(arg("usuario"), arg("clave")) ? CheckRequest(Convert.FromBase64String(field("certificado")), Convert.FromBase64String(field("llavePrivada")),
-                            Encoding.ASCII.GetString(Convert.FromBase64String(field("password"))), uuids) : "Usuario o contraseña inválidos";
+                        error = IsAccount(Value(op, "usuario"), Value(op, "clave")) ? CheckRequest(Convert.FromBase64String(Value(solicitud, "certificado")), Convert.FromBase64String(Value(solicitud, "llavePrivada")),
+                            Encoding.ASCII.GetString(Convert.FromBase64String(Value(solicitud, "password"))), uuids) : "Usuario o contraseña inválidos";
                     }
                     catch (FormatException e)
                     {
@@ -126,6 +124,11 @@ namespace PacStub
         static IEnumerable<string> Values(XElement parent, string name)
         {
             return parent.Elements().Where(e => e.Name.LocalName == name).Select(e => e.Value);
+        }
+
+        static string Value(XElement parent, string name)
+        {
+            return Values(parent, name).FirstOrDefault() ?? string.Empty;
         }
 
         static bool IsAccount(string usuario, string contrasena)
