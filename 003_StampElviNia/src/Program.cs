@@ -61,7 +61,7 @@ namespace StampElviNia
 				return;
 			}
 				
-			if(args.Length == 9){
+			if(args.Length >= 9){
 				cFileCer = args[5];
 				cFileKey = args[6];
 				cPassKey = args[7];
@@ -115,7 +115,6 @@ namespace StampElviNia
 			if (nodoAddenda != null) {
 				Console.WriteLine("0015 Eliminando addenda ");
 				root.RemoveChild(nodoAddenda);
-				docIn.Save(xmlFile);
 			}
 			
 			Console.WriteLine("0020 Lee archivo xml {0}", xmlFile);
@@ -144,7 +143,7 @@ namespace StampElviNia
 				return;
 			}
 			
-			strXmlIn = GetXmlString(xmlFile);
+			strXmlIn = docIn.OuterXml;
 			
 			Console.WriteLine("0050 Solicitud de timbrado");
 			
@@ -179,12 +178,12 @@ namespace StampElviNia
 			
 			docOut.Load(xmlFile + ".out");
 			
-			XmlElement rootOut = docIn.DocumentElement;
+			XmlElement rootOut = docOut.DocumentElement;
 			
-			XmlNamespaceManager nameOut = new XmlNamespaceManager(docIn.NameTable);
+			XmlNamespaceManager nameOut = new XmlNamespaceManager(docOut.NameTable);
 			nameOut.AddNamespace("cfdi", "http://www.sat.gob.mx/cfd/3");
 			
-			XmlNode facturaOut = root.SelectSingleNode("/cfdi:Comprobante", nameOut);
+			XmlNode facturaOut = rootOut.SelectSingleNode("/cfdi:Comprobante", nameOut);
 			
 			if (facturaOut != null) {
 				
@@ -266,7 +265,7 @@ namespace StampElviNia
 			
 			
 			Console.WriteLine("0050 Solicitud de cancelacion");
-			DateTime today = System.DateTime.Today;
+			DateTime today = System.DateTime.Now;
 			string strUTC = today.ToString("yyyy-MM-dd HH:mm:ss").Replace(' ', 'T');
 			
 			try{

@@ -13,7 +13,7 @@ namespace StampElviNia.v33.cydenor.mx {
                 this.Url = urlSetting;
             }
             else {
-                this.Url = "http://v33.timbrado.example:80/WSVelladorService";
+                this.Url = "https://v33.timbrado.example/WSVelladorService";
             }
         }
         
