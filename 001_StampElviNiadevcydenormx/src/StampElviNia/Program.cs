@@ -68,9 +68,9 @@ namespace StampElviNia
                 return;
             }
 
-            // The four cancellation arguments are read only when exactly nine are given. A
-            // stamping run with six to eight arguments ignores the extras.
-            if (args.Length == 9)
+            // The four cancellation arguments are read when nine or more are given; any after the
+            // ninth are ignored. A stamping run with six to eight arguments ignores the extras.
+            if (args.Length >= 9)
             {
                 cFileCer = args[5];
                 cFileKey = args[6];
@@ -111,8 +111,7 @@ namespace StampElviNia
             // directory, e.g. "C:\in\f1.xml" gives "f1_original.xml". An existing copy is
             // overwritten.
             string originalFile = Path.GetFileNameWithoutExtension(xmlFile) + "_original.xml";
-            // The copy is made before the addenda is removed, so it is the only record of the file
-            // exactly as given.
+            // The copy is made before the addenda is removed, so it keeps the file exactly as given.
             File.Copy(xmlFile, originalFile, true);
             doc.Load(xmlFile);
 
@@ -124,11 +123,10 @@ namespace StampElviNia
             XmlNode addenda = root.SelectSingleNode("/cfdi:comprobante/cfdi:addenda | /cfdi:Comprobante/cfdi:Addenda", nsManager);
             if (addenda != null)
             {
-                // The addenda is taken out and the input file overwritten before stamping, so the
-                // service receives the invoice without it. The node object is kept in memory to be
-                // re-attached afterwards.
+                // The addenda is taken out of the document in memory, which is what the service
+                // receives, so the input file keeps it until a stamped CFDI replaces the file. The
+                // node object is kept in memory to be re-attached afterwards.
                 root.RemoveChild(addenda);
-                doc.Save(xmlFile);
             }
 
             Console.WriteLine("0020 Lee archivo xml {0}", xmlFile);
@@ -153,7 +151,7 @@ namespace StampElviNia
                 return;
             }
 
-            xmlString = GetXmlString(xmlFile);
+            xmlString = doc.OuterXml;
             Console.WriteLine("0050 Solicitud de timbrado");
             if (cServicio == "P")
             {
@@ -185,11 +183,10 @@ namespace StampElviNia
             File.WriteAllText(xmlFile + ".out", cfdi);
             stamped.Load(xmlFile + ".out");
 
-            XmlNamespaceManager comprobanteNs = new XmlNamespaceManager(doc.NameTable);
+            XmlNamespaceManager comprobanteNs = new XmlNamespaceManager(stamped.NameTable);
             comprobanteNs.AddNamespace("cfdi", "http://www.sat.gob.mx/cfd/3");
-            // The root is looked up in the original document, which still exists even after a
-            // failed stamp, so this only gates on the root name and namespace.
-            XmlNode comprobante = root.SelectSingleNode("/cfdi:comprobante | /cfdi:Comprobante", comprobanteNs);
+            // The input file is replaced only when the stamped document's root is a cfdi:Comprobante.
+            XmlNode comprobante = stamped.DocumentElement.SelectSingleNode("/cfdi:comprobante | /cfdi:Comprobante", comprobanteNs);
             if (comprobante != null)
             {
                 if (addenda != null)
@@ -277,9 +274,8 @@ namespace StampElviNia
             }
 
             Console.WriteLine("0050 Solicitud de cancelacion");
-            // DateTime.Today carries no time, so the value always ends in "T00:00:00", e.g.
-            // "yyyy-MM-ddT00:00:00".
-            string fecha = DateTime.Today.ToString("yyyy-MM-dd HH:mm:ss").Replace(' ', 'T');
+            // The local date and time of the request, e.g. "yyyy-MM-ddTHH:mm:ss".
+            string fecha = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss").Replace(' ', 'T');
             if (cServicio == "P")
             {
                 // The RFC is upper-cased before sending. The certificate and key go as raw file
