@@ -68,9 +68,9 @@ namespace StampFenbeVel
 				return;
 			}
 			
-			// The certificate arguments are read only when exactly nine arguments are given, so
-			// any other count leaves them empty.
-			if (args.Length == 9)
+			// The certificate arguments are read when nine or more arguments are given; any after
+			// the ninth are ignored, and fewer leave them empty.
+			if (args.Length >= 9)
 			{
 				cFileCer  = args[5];
 				cFileKey  = args[6];
@@ -130,7 +130,7 @@ namespace StampFenbeVel
 			// Lectura de archivo XML
 			xmlDoc.Load(xmlFile);  
 
-			// Eliminar Addenda si existe y guardar el XML sin dicho nodo.
+			// Eliminar Addenda si existe; el XML sin dicho nodo se envía desde memoria.
 			
 			XmlElement root = xmlDoc.DocumentElement; 
 			
@@ -142,16 +142,16 @@ namespace StampFenbeVel
 			XmlNode nodeAddenda = root.SelectSingleNode("/cfdi:comprobante/cfdi:addenda | /cfdi:Comprobante/cfdi:Addenda", nameSpaceManager);
 			if(nodeAddenda != null)
 			{
-				// The Addenda is removed and the file saved before sending, so the service only
-				// ever receives the document without it. The node is kept in nodeAddenda so it can
-				// be appended to the stamped result later.
+				// The Addenda is removed from the document in memory before sending, so the service
+				// only ever receives the document without it, while xmlFile keeps it until a stamped
+				// result replaces the file. The node is kept in nodeAddenda so it can be appended to
+				// the stamped result later.
 				root.RemoveChild(nodeAddenda);				
-				xmlDoc.Save(xmlFile);				
 				
 			}
 			
 			Console.WriteLine("0020 Lee archivo xml {0}", xmlFile);
-			xmlString = GetXmlString(xmlFile);	
+			xmlString = xmlDoc.OuterXml;	
 			
 			Console.WriteLine("0050 Solicitud de timbrado");
 			try
@@ -195,9 +195,9 @@ namespace StampFenbeVel
 				// to rebuild the final file.
 				xmlDocOut.Load(xmlFile + ".out");
 							
-				XmlElement rootOut = xmlDoc.DocumentElement;
+				XmlElement rootOut = xmlDocOut.DocumentElement;
 							
-				XmlNamespaceManager nameSpaceManagerOut = new XmlNamespaceManager(xmlDoc.NameTable);
+				XmlNamespaceManager nameSpaceManagerOut = new XmlNamespaceManager(xmlDocOut.NameTable);
 				nameSpaceManagerOut.AddNamespace("cfdi", "http://www.sat.gob.mx/cfd/3");
 				
 				if(rootOut.SelectSingleNode("/cfdi:comprobante | /cfdi:Comprobante", nameSpaceManagerOut) != null)
@@ -293,10 +293,8 @@ namespace StampFenbeVel
 
 					respuesta  =    servP.cancelacion(objSol, cPacUsr ,cPacPwd );
 					msgCancela = respuesta;
-					// Status is the text before the first '-'. A response with no '-' makes
-					// IndexOf return -1, and Substring then throws outside the WebException
-					// handler.
-					status     = respuesta.Substring(0 ,respuesta.IndexOf("-")).Trim();
+					// Status is the text before the first '-', or the whole response when it has none.
+					status     = respuesta.Split('-')[0].Trim();
 				}
 				else
 				{
@@ -307,7 +305,7 @@ namespace StampFenbeVel
 
 					respuesta  = servT.cancelacion(objSolT, cPacUsr ,cPacPwd );
 					msgCancela = respuesta;
-					status     = respuesta.Substring(0 ,respuesta.IndexOf("-")).Trim();				
+					status     = respuesta.Split('-')[0].Trim();				
 				}
 			}
 			catch(WebException we)
@@ -404,10 +402,10 @@ namespace StampFenbeVel
 			try 
 			{ 
 				FileStream f = new System.IO.FileStream(filePath, System.IO.FileMode.Open, FileAccess.Read); 
-				// Reads the whole file at once, and the int cast limits it to files under 2 GB.
-				// Any exception returns its message text in place of Base64, and that text is sent
-				// as if it were the file.
-				byte[] x = new System.IO.BinaryReader(f).ReadBytes((int) f.Length); 
+				// Reads the whole file at once and closes it, and the int cast limits it to files
+				// under 2 GB. Any exception returns its message text in place of Base64, and that
+				// text is sent as if it were the file.
+				byte[] x = ReadFile(f); 
 				return System.Convert.ToBase64String(x); 
 			} 
 			catch (System.Exception ex) {return ex.Message;} 
