@@ -94,6 +94,20 @@ namespace Stamp.Tests
         }
 
         [Theory, MemberData(nameof(All))]
+        public void KeepsTheAddendaWhenAStampFailsAndIsRetried(string program)
+        {
+            string dir = Work(program, "T");
+            string invoice = Invoice("\n  <cfdi:Addenda><extra>dato</extra></cfdi:Addenda>");
+            Stamp(program, "T", dir, invoice, "otra");
+            Assert.Equal(invoice, File.ReadAllText(Path.Combine(dir, "factura.xml")));
+
+            Run(program, dir, "usuario", "contraseña", "factura.xml", "T", "T");
+
+            Assert.Equal(invoice, File.ReadAllText(Path.Combine(dir, "factura_original.xml")));
+            Assert.Equal(Cfdi + "Addenda", XDocument.Load(Path.Combine(dir, "factura.xml")).Root.Elements().Last().Name);
+        }
+
+        [Theory, MemberData(nameof(All))]
         public void RefusesAWrongAccount(string program)
         {
             string dir = Work(program, "T");
