@@ -411,29 +411,6 @@ namespace StampFenbeVel
 			catch (System.Exception ex) {return ex.Message;} 
 		}
 		
-		private static string GetXmlString(string strFile)
-		{
-			XmlDocument xmlDoc = new XmlDocument();			
-			xmlDoc.XmlResolver = null;
-			
-			try
-			{
-				// A malformed file is only logged, and the empty document is then serialized and
-				// returned.
-				xmlDoc.Load(strFile);
-			}
-			catch(XmlException xerr)
-			{
-				Console.WriteLine("0047 Error en archivo XML {0}", xerr.Message);
-			}
-			StringWriter sw = new StringWriter();
-			XmlTextWriter xw = new XmlTextWriter(sw);
-			xmlDoc.WriteTo(xw);
-			return sw.ToString();
-		}
-		
-	
-		
 		private static byte[] ReadFile(FileStream fileStream)
         {
             int length;

@@ -328,22 +328,6 @@ namespace StampElviNia
 			Console.WriteLine("[RFC]                    : RFC de los uuids a cancelar.");
 		}
 		
-		private static string GetXmlString(string strFile){
-			XmlDocument doc = new XmlDocument();
-			doc.XmlResolver = null;
-			try{
-				doc.Load(strFile);
-			}catch(XmlException ex){
-				Console.WriteLine("0047 Error en archivo XML {0}", ex.Message);
-			}
-			
-			StringWriter sw = new StringWriter();
-			XmlTextWriter xw = new XmlTextWriter(sw);
-			doc.WriteTo(xw);
-
-			return sw.ToString();
-		}
-		
 		private static byte[] ReadFile(System.IO.FileStream fileStream) {
             int size;
             byte[] array;

@@ -338,26 +338,6 @@ namespace StampElviNia
             Console.WriteLine("[RFC]                    : RFC de los uuids a cancelar.");
         }
 
-        private static string GetXmlString(string strFile)
-        {
-            XmlDocument doc = new XmlDocument();
-            doc.XmlResolver = null;
-            try
-            {
-                doc.Load(strFile);
-            }
-            catch (XmlException ex)
-            {
-                // A parse error is only printed. The empty document is still serialized and sent.
-                Console.WriteLine("0047 Error en archivo XML {0}", ex.Message);
-            }
-
-            StringWriter stringWriter = new StringWriter();
-            XmlTextWriter xmlWriter = new XmlTextWriter(stringWriter);
-            doc.WriteTo(xmlWriter);
-            return stringWriter.ToString();
-        }
-
         private static byte[] ReadFile(FileStream fileStream)
         {
             byte[] buffer;
