@@ -4,8 +4,8 @@ using System.Collections.Generic;
 using System.IO;
 using System.Xml;
 
-using WSCancelaV33 = StampElviNia.v33.cydenor.mx;
-using WSCancelaDev33 = StampElviNia.dev33.cydenor.mx;
+using WSV33 = StampElviNia.v33.cydenor.mx;
+using WSDev33 = StampElviNia.dev33.cydenor.mx;
 
 namespace StampElviNia
 {
@@ -24,11 +24,11 @@ namespace StampElviNia
 		public static string cToken = string.Empty;
 		public static string cMensaje = string.Empty;
 		
-		public static WSCancelaV33.WSVelladorService servP = null;
-		public static WSCancelaDev33.WSVelladorService servT = null;
+		public static WSV33.WSVelladorService servP = null;
+		public static WSDev33.WSVelladorService servT = null;
 
-		public static WSCancelaV33.wsAutenticarResponse respP = null;
-		public static WSCancelaDev33.wsAutenticarResponse respT = null;
+		public static WSV33.wsAutenticarResponse respP = null;
+		public static WSDev33.wsAutenticarResponse respT = null;
 		
 		public static void Main(string[] args)
 		{
@@ -70,9 +70,9 @@ namespace StampElviNia
 			
 			Console.WriteLine("0010 Accede al WS {0}", cServicio);
 			if(cServicio == "P"){
-				servP = new WSCancelaV33.WSVelladorService();
+				servP = new WSV33.WSVelladorService();
 			}else{
-				servT = new WSCancelaDev33.WSVelladorService();
+				servT = new WSDev33.WSVelladorService();
 			}
 			
 			if (cAccion == "T"){
@@ -107,10 +107,10 @@ namespace StampElviNia
 			
 			XmlElement root = docIn.DocumentElement;
 			
-			XmlNamespaceManager name = new XmlNamespaceManager(docIn.NameTable);
-			name.AddNamespace("cfdi", "http://www.sat.gob.mx/cfd/3");
+			XmlNamespaceManager nsManager = new XmlNamespaceManager(docIn.NameTable);
+			nsManager.AddNamespace("cfdi", "http://www.sat.gob.mx/cfd/3");
 			
-			XmlNode nodoAddenda = root.SelectSingleNode("/cfdi:Comprobante/cfdi:Addenda", name);
+			XmlNode nodoAddenda = root.SelectSingleNode("/cfdi:Comprobante/cfdi:Addenda", nsManager);
 			
 			if (nodoAddenda != null) {
 				Console.WriteLine("0015 Eliminando addenda ");
@@ -149,12 +149,12 @@ namespace StampElviNia
 			
 			try{
 				if(cServicio == "P"){
-					WSCancelaV33.wsTimbradoResponse oTimb = servP.Timbrar(strXmlIn, respP.token);
+					WSV33.wsTimbradoResponse oTimb = servP.Timbrar(strXmlIn, respP.token);
 					strXmlOut = oTimb.cfdi;
 					strMensaje = oTimb.mensaje;
 					strCodigo = oTimb.codigo;
 				}else{
-					WSCancelaDev33.wsTimbradoResponse oTimb = servT.Timbrar(strXmlIn, respT.token);
+					WSDev33.wsTimbradoResponse oTimb = servT.Timbrar(strXmlIn, respT.token);
 					strXmlOut = oTimb.cfdi;
 					strMensaje = oTimb.mensaje;
 					strCodigo = oTimb.codigo;
@@ -180,15 +180,15 @@ namespace StampElviNia
 			
 			XmlElement rootOut = docOut.DocumentElement;
 			
-			XmlNamespaceManager nameOut = new XmlNamespaceManager(docOut.NameTable);
-			nameOut.AddNamespace("cfdi", "http://www.sat.gob.mx/cfd/3");
+			XmlNamespaceManager nsManagerOut = new XmlNamespaceManager(docOut.NameTable);
+			nsManagerOut.AddNamespace("cfdi", "http://www.sat.gob.mx/cfd/3");
 			
-			XmlNode facturaOut = rootOut.SelectSingleNode("/cfdi:Comprobante", nameOut);
+			XmlNode facturaOut = rootOut.SelectSingleNode("/cfdi:Comprobante", nsManagerOut);
 			
 			if (facturaOut != null) {
 				
 				if (nodoAddenda != null) {
-					XmlNode nvoNodoAddenda = docOut.DocumentElement.OwnerDocument.ImportNode(nodoAddenda, true);
+					XmlNode nvoNodoAddenda = docOut.ImportNode(nodoAddenda, true);
 					docOut.DocumentElement.AppendChild(nvoNodoAddenda);
 				}
 				
@@ -199,8 +199,8 @@ namespace StampElviNia
 		
 		private static void Cancela(string iniFile, string fileCer, string fileKey, string passKey, string RFC){
 			List<string> lstUuids = new List<string>();
-			WSCancelaV33.folio[] folios = null;
-			WSCancelaDev33.folio[] folios1 = null;
+			WSV33.folio[] foliosP = null;
+			WSDev33.folio[] foliosT = null;
 			string acuse = string.Empty;
 			string codEstatus = string.Empty;
 			string mensaje = string.Empty;
@@ -265,22 +265,21 @@ namespace StampElviNia
 			
 			
 			Console.WriteLine("0050 Solicitud de cancelacion");
-			DateTime today = System.DateTime.Now;
-			string strUTC = today.ToString("yyyy-MM-dd HH:mm:ss").Replace(' ', 'T');
+			string fecha = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss").Replace(' ', 'T');
 			
 			try{
 				if(cServicio == "P"){
-					WSCancelaV33.wsCancelacionResponse oResp = servP.Cancelacion_1(RFC.ToUpper(), strUTC, lstUuids.ToArray(), publicKey, privateKey, passKey, respP.token);
+					WSV33.wsCancelacionResponse oResp = servP.Cancelacion_1(RFC.ToUpper(), fecha, lstUuids.ToArray(), publicKey, privateKey, passKey, respP.token);
 					acuse = oResp.acuse;
 					mensaje = oResp.mensaje;
 					codEstatus = oResp.codEstatus;
-					folios = oResp.folios;
+					foliosP = oResp.folios;
 				}else{
-					WSCancelaDev33.wsCancelacionResponse oResp = servT.Cancelacion_1(RFC.ToUpper(), strUTC, lstUuids.ToArray(), publicKey, privateKey, passKey, respT.token);
+					WSDev33.wsCancelacionResponse oResp = servT.Cancelacion_1(RFC.ToUpper(), fecha, lstUuids.ToArray(), publicKey, privateKey, passKey, respT.token);
 					acuse = oResp.acuse;
 					mensaje = oResp.mensaje;
 					codEstatus = oResp.codEstatus;
-					folios1 = oResp.folios;
+					foliosT = oResp.folios;
 				}
 			}catch(System.Net.WebException ex){
 				cMensaje = ex.Message + ", revise la configuración de la red.";
@@ -304,11 +303,11 @@ namespace StampElviNia
 			
 			string strFolios = string.Empty;
 			if(cServicio == "P"){
-				foreach(WSCancelaV33.folio oFolio in folios){
+				foreach(WSV33.folio oFolio in foliosP){
 					strFolios += oFolio.uuid + "|" + oFolio.estatusUUID + "|" + oFolio.mensaje + Environment.NewLine;
 				}
 			}else{
-				foreach(WSCancelaDev33.folio oFolio in folios1){
+				foreach(WSDev33.folio oFolio in foliosT){
 					strFolios += oFolio.uuid + "|" + oFolio.estatusUUID + "|" + oFolio.mensaje + Environment.NewLine;
 				}
 			}
@@ -333,12 +332,12 @@ namespace StampElviNia
             byte[] array;
 
             try {
-                size = ((int)(fileStream.Length));
+                size = (int)fileStream.Length;
                 array = new byte[size];
                 int count = 0;
                 int nRead;
-                while ((nRead = fileStream.Read(array, count, (size - count))) > 0) {
-                    count = (count + nRead);
+                while ((nRead = fileStream.Read(array, count, size - count)) > 0) {
+                    count += nRead;
                 }
             }
             finally {
