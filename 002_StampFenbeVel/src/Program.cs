@@ -103,7 +103,7 @@ namespace StampFenbeVel
 		static void Timbra(string xmlFile)
 		{
 			string xmlString = string.Empty, codigo = string.Empty, mensaje = string.Empty, stampStatus = string.Empty;
-			string cFileTMP =  string.Empty; 
+			string cFileOriginal =  string.Empty; 
 			
 			XmlDocument xmlDoc    = new XmlDocument();		
 			xmlDoc.XmlResolver    = null;
@@ -119,12 +119,12 @@ namespace StampFenbeVel
 				File.WriteAllText(xmlFile + ".out", "No existe el archivo");
 				return;
 			}				
-			cFileTMP = Path.GetFileNameWithoutExtension(xmlFile) + "_original.xml";
+			cFileOriginal = Path.GetFileNameWithoutExtension(xmlFile) + "_original.xml";
 			
 			// The untouched input is copied first because the next steps may overwrite xmlFile.
 			// Only the file name is used, so the copy lands in the current working directory, not
 			// next to the source.
-			File.Copy(xmlFile, cFileTMP, true);
+			File.Copy(xmlFile, cFileOriginal, true);
             
 	     	
 			// Lectura de archivo XML
@@ -178,9 +178,8 @@ namespace StampFenbeVel
 			// Validación de errores
 			if(!string.IsNullOrEmpty(stampStatus))
 			{
-				string errorMSG = stampStatus;
-				Console.WriteLine("0070 Error al timbrar: {0}", errorMSG);
-				File.WriteAllText(xmlFile + ".out", errorMSG);
+				Console.WriteLine("0070 Error al timbrar: {0}", stampStatus);
+				File.WriteAllText(xmlFile + ".out", stampStatus);
 				
 				// Comprobante en circulación
 				if (stampStatus.StartsWith("307", StringComparison.Ordinal))
@@ -207,7 +206,7 @@ namespace StampFenbeVel
 					{
 						// ImportNode is required because nodeAddenda belongs to xmlDoc; appending
 						// it directly to another document throws.
-						XmlNode newAdd = xmlDocOut.DocumentElement.OwnerDocument.ImportNode(nodeAddenda, true);
+						XmlNode newAdd = xmlDocOut.ImportNode(nodeAddenda, true);
 						xmlDocOut.DocumentElement.AppendChild(newAdd);
 					}
 					
@@ -281,7 +280,6 @@ namespace StampFenbeVel
 			// Produces "yyyy-MM-ddTHH:mm:ss". Because DateTime.Today is used, the time part is
 			// always 00:00:00.
 			string fechaActual = serverTime.ToString("yyyy-MM-dd HH:mm:ss").Replace(' ', 'T');
-			string[] errores;
 			try
 			{
 				if (cServicio == "P")
@@ -333,42 +331,41 @@ namespace StampFenbeVel
 				File.WriteAllText(iniFile + ".out", msgCancela);
 				
 				
-				String unProcessadoCFDIs = string.Empty;
-				int det    = msgCancela.IndexOf('-');
+				int dashIndex = msgCancela.IndexOf('-');
 				// Takes everything after the first '-'. For example, "1201 - Cancelado
 				// correctamente: A;Previamente cancelado: B" gives "Cancelado correctamente:
 				// A;Previamente cancelado: B". A message starting with "UUID" is used whole
 				// instead.
-				String cad = msgCancela.Substring(det + 1, msgCancela.Length - det - 1).Trim();
+				String cad = msgCancela.Substring(dashIndex + 1, msgCancela.Length - dashIndex - 1).Trim();
 				if (msgCancela.StartsWith("UUID", StringComparison.Ordinal) ) cad = msgCancela.Trim() ; 
 				String[] cads  = cad.Split(';');
 				List<String> cfdis = new List<String> ();
 				
 				foreach(String elem in cads)
 				{
-					String[] uuid = elem.Split(':');
+					String[] parts = elem.Split(':');
 					// Entries are "text:uuid". Entries that do not split into exactly two parts
 					// are ignored, and a UUID already recorded is skipped, so each UUID appears
 					// once.
-					if(uuid.Length == 2 && !cfdis.Contains(uuid[1].Trim()))
+					if(parts.Length == 2 && !cfdis.Contains(parts[1].Trim()))
 					{
-						if(uuid[0].ToLower().Contains("previamente") || uuid[0].ToLower().Contains("correctamente"))
+						if(parts[0].ToLower().Contains("previamente") || parts[0].ToLower().Contains("correctamente"))
 						{
 							String estatus = String.Empty;
-							cfdis.Add(uuid[1].Trim());
+							cfdis.Add(parts[1].Trim());
 							// 202 marks a UUID cancelled earlier and 201 one cancelled now.
 							// "correctamente" is tested last, so it wins if both words appear.
-							if(uuid[0].ToLower().Contains("previamente"))
+							if(parts[0].ToLower().Contains("previamente"))
 								estatus = "202";
-							if(uuid[0].ToLower().Contains("correctamente"))
+							if(parts[0].ToLower().Contains("correctamente"))
 								estatus = "201";
 							// One line per UUID in the form uuid|estatus|text.
-							unProcessadoCFDIs+= uuid[1].Trim() + "|" + estatus + "|" + uuid[0].Trim() + System.Environment.NewLine;
+							folios+= parts[1].Trim() + "|" + estatus + "|" + parts[0].Trim() + System.Environment.NewLine;
 						}
 					}
 				}
 				// The .folios file is written even when no entry matched, leaving it empty.
-				File.WriteAllText(iniFile + ".folios", unProcessadoCFDIs);
+				File.WriteAllText(iniFile + ".folios", folios);
 			}
 		}
 		
@@ -405,8 +402,7 @@ namespace StampFenbeVel
 				// Reads the whole file at once and closes it, and the int cast limits it to files
 				// under 2 GB. Any exception returns its message text in place of Base64, and that
 				// text is sent as if it were the file.
-				byte[] x = ReadFile(f); 
-				return System.Convert.ToBase64String(x); 
+				return System.Convert.ToBase64String(ReadFile(f)); 
 			} 
 			catch (System.Exception ex) {return ex.Message;} 
 		}
